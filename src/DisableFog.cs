@@ -1,0 +1,17 @@
+using UnityEngine;
+[ExecuteInEditMode]
+public class DisableFog : MonoBehaviour
+{
+	bool fogState;
+
+	void OnPreRender()
+    {
+		fogState = RenderSettings.fog;
+		RenderSettings.fog = false;
+	}
+
+	void OnPostRender()
+    {
+		RenderSettings.fog = fogState;
+	}
+}

@@ -1,0 +1,9 @@
+using TORVEVIK.UnityToolkit;
+
+public class SavedDataController : SavedDataController<SavedData>
+{
+    protected override void FillInitialData(SavedData initialData)
+    {
+        
+    }
+}
