@@ -250,7 +250,8 @@ public class AppController : MonoBehaviour
         PendingLevelUp = new LevelUp();
         PendingLevelUp.prevLevel = GetPlayerLevel();
         int level = GetPlayerLevel() + 1;
-        PendingLevelUp.rewards = coreGame.def.GetLevelReward(level);
+        var first = coreGame.def.GetLevelReward(level);
+        PendingLevelUp.rewards = new SavedDataTU(first.type, first.count);
         float dist = coreGame.def.GetDistLevel(level);
 
         float d = newScore;
@@ -334,6 +335,7 @@ public class AppController : MonoBehaviour
             return;
 
         WinCurrencies(PendingGameResult.currencyWon);
+        PendingGameResult = null;
     }
 
     public void DoubleGameResult(System.Action cb)

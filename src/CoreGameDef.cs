@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TORVEVIK.UnityToolkit.Economy.Products;
 using TORVEVIK.UnityToolkit.Inventory;
 using UnityEngine;
 

@@ -108,6 +108,7 @@ public class IdleController : MonoBehaviour
         onRewardsGivenEvent.Invoke(pendingIdleRewards);
 
         savedDataController.SavedData.lastIdleGetTime = pendingIdleTime.Ticks;
+        savedDataController.SaveData();
 
         hasPending = false;
         doubled = false;

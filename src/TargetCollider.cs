@@ -44,4 +44,15 @@ public class TargetCollider : MonoBehaviour
     private void Update()
     {
     }
+
+    // A pooled zone is handed out again: it must fire again, and only for its new listener.
+    private void OnEnable()
+    {
+        reached = false;
+    }
+
+    private void OnDisable()
+    {
+        OnReached.RemoveAllListeners();
+    }
 }

@@ -3,7 +3,6 @@
  * and writes slider changes back through AppController.SetLevel. It also toggles an FPS display
  * that starts hidden.
  */
-using TORVEVIK.UnityToolkit.Data;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@
  * ready when the upgrade is affordable. A click asks AppController to upgrade, and the upgrade
  * animation plays only on success.
  */
-using TORVEVIK.UnityToolkit.Events;
 using TORVEVIK.UnityToolkit.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,0 +1,12 @@
+public enum SavedDataTUCategory
+{
+    CURRENCY,
+    BEST_SCORE_DEFAULT,
+    NO_AD,
+    PLAYER_LEVEL,
+    POWER_LEVEL,
+    LIFT_LEVEL,
+    BLOW_LEVEL,
+    IDLE_LEVEL,
+    BALLOONS_COUNT
+}

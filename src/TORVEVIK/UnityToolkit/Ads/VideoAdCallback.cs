@@ -1,0 +1,5 @@
+namespace TORVEVIK.UnityToolkit.Ads
+{
+    // Tells whether the ad was watched to the end.
+    public delegate void VideoAdCallback(bool watched);
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.SocialPlatforms.IAchievement: a platform achievement handle.
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IAchievement
+    {
+        string id { get; set; }
+    }
+}
