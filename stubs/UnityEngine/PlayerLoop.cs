@@ -140,10 +140,6 @@ namespace UnityEngine
 
         private static void Propagate(GameObject go, bool active)
         {
-            if (!go.activeSelf)
-            {
-                return;
-            }
             foreach (Component c in go.components.ToArray())
             {
                 if (c is Behaviour behaviour && behaviour.enabled)
@@ -166,7 +162,10 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform)
             {
-                Propagate(child.gameObject, active);
+                if (child.gameObject.activeSelf)
+                {
+                    Propagate(child.gameObject, active);
+                }
             }
         }
 
