@@ -13,7 +13,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
-                    body.velocity += body.force / body.mass * step;
+                    body.velocity = (body.velocity + body.force / body.mass * step) * Mathf.Clamp01(1 - body.drag * step);
                     body.transform.position += body.velocity * step;
                 }
                 body.force = Vector3.zero;

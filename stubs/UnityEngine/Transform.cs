@@ -88,13 +88,13 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-            set { rotation = FromTo(Vector3.up, value); }
+            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-            set { rotation = FromTo(Vector3.right, value); }
+            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
         public Vector3 forward
@@ -133,17 +133,6 @@ namespace UnityEngine
         private static float Divide(float value, float by)
         {
             return by == 0 ? 0 : value / by;
-        }
-
-        private static Quaternion FromTo(Vector3 from, Vector3 to)
-        {
-            Vector3 axis = Vector3.Cross(from, to);
-            float angle = Vector3.Angle(from, to);
-            if (axis.sqrMagnitude < 1e-10f)
-            {
-                axis = angle > 90 ? Vector3.Cross(from, Mathf.Abs(from.x) < 0.9f ? Vector3.right : Vector3.up) : from;
-            }
-            return Quaternion.AngleAxis(angle, axis.normalized);
         }
     }
 }
