@@ -25,12 +25,13 @@ namespace TORVEVIK.UnityToolkit.UI
 
         public void SetTargetValue(int value)
         {
-            if (value != targetValue)
+            // A target that moves while counting keeps the count going, so that it still ends within the duration.
+            if (shownValue == targetValue)
             {
                 startValue = shownValue;
-                targetValue = value;
                 elapsed = 0;
             }
+            targetValue = value;
         }
 
         private void Update()
