@@ -65,6 +65,7 @@ public class JobTests : GameTest
             highest = Mathf.Max(highest, Core.plane.LastAltitude);
         }
         Assert.True(highest > 10, "the wind at the reached target lifts the plane: " + highest);
+        Assert.InRange(int.Parse(Find<Text>("Score").text), Core.Score - 15, Core.Score);
         Assert.Contains("Handheld.Vibrate", Log.ToString());
     }
 
