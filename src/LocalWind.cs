@@ -23,12 +23,13 @@ public class LocalWind : MonoBehaviour
     public void OnEnable()
     {
         timeIn = 0;
+        planeIn = null;
         UpdateSize();
     }
 
     private void UpdateSize()
     {
-        float sizeRatio = 1 - timeIn / maxTimeIn;
+        float sizeRatio = Mathf.Max(0, 1 - timeIn / maxTimeIn);
         Vector3 partSize = size;
         partSize.y *= sizeRatio;
         

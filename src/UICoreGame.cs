@@ -82,6 +82,7 @@ public class UICoreGame : UIMenu
     {
         base.Show();
         Clear();
+        appController.coreGame.OnGameEnded.RemoveListener(OnEnd);
         appController.coreGame.OnGameEnded.AddListener(OnEnd);
         if (score != null)
         {

@@ -67,6 +67,24 @@ public class JobTests : GameTest
         Assert.True(highest > 10, "the wind at the reached target lifts the plane: " + highest);
         Assert.InRange(int.Parse(Find<Text>("Score").text), Core.Score - 15, Core.Score);
         Assert.Contains("Handheld.Vibrate", Log.ToString());
+        // A plane that comes down inside the wind stays there past its time: the wind shrinks to nothing.
+        LocalWind wind = Core.instanceCont.GetComponentInChildren<LocalWind>();
+        for (int i = 0; i < 180; i++)
+        {
+            Core.plane.transform.position = wind.transform.position;
+            PlayerLoop.Frame();
+        }
+        Assert.True(Core.GameOver);
+        Assert.Equal(0, wind.GetComponent<BoxCollider>().size.y);
+        Assert.Equal(0, wind.GetComponentInChildren<ParticleSystem>().main.startLifetime);
+        // The next run reuses that wind, far from the plane: it doesn't lift it.
+        Wait(1);
+        Click("Collect");
+        Click("AdWatched");
+        Wait(1);
+        Launch();
+        Wait(1.5f);
+        Assert.True(Core.plane.LastAltitude < 6, "altitude " + Core.plane.LastAltitude);
     }
 
     [Fact]

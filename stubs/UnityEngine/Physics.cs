@@ -57,6 +57,12 @@ namespace UnityEngine
             touching = now;
         }
 
+        // A deactivated collider leaves its contacts without an exit message, as in Unity.
+        internal static void Forget(Collider collider)
+        {
+            touching.RemoveWhere(pair => pair.Item1 == collider || pair.Item2 == collider);
+        }
+
         // To the collider's object, and to its rigidbody's object when that is another one.
         private static void Send(Collider to, string message, object arg)
         {

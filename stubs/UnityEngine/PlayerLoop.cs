@@ -142,6 +142,10 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
+                if (c is Collider collider && !active)
+                {
+                    Physics.Forget(collider);
+                }
                 if (c is Behaviour behaviour && behaviour.enabled)
                 {
                     if (active)
