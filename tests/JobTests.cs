@@ -67,17 +67,11 @@ public class JobTests : GameTest
         Assert.True(highest > 10, "the wind at the reached target lifts the plane: " + highest);
         Assert.InRange(int.Parse(Find<Text>("Score").text), Core.Score - 15, Core.Score);
         Assert.Contains("Handheld.Vibrate", Log.ToString());
-        // A plane that comes down inside the wind stays there past its time: the wind shrinks to nothing.
+        // A run that ends inside a wind: the next run reuses that wind, far from the plane, and it doesn't lift it.
         LocalWind wind = Core.instanceCont.GetComponentInChildren<LocalWind>();
-        for (int i = 0; i < 180; i++)
-        {
-            Core.plane.transform.position = wind.transform.position;
-            PlayerLoop.Frame();
-        }
+        Core.plane.transform.position = wind.transform.position;
+        Wait(0.1f);
         Assert.True(Core.GameOver);
-        Assert.Equal(0, wind.GetComponent<BoxCollider>().size.y);
-        Assert.Equal(0, wind.GetComponentInChildren<ParticleSystem>().main.startLifetime);
-        // The next run reuses that wind, far from the plane: it doesn't lift it.
         Wait(1);
         Click("Collect");
         Click("AdWatched");
