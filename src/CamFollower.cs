@@ -136,7 +136,7 @@ public class CamFollower : MonoBehaviour
         return frustrumRot;
     }
 
-    public void ShowUnlockTargeto(TargetPos target)
+    public void ShowUnlockTarget(TargetPos target)
     {
         Time.timeScale = 0;
         animated = true;

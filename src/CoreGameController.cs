@@ -206,7 +206,7 @@ public class CoreGameController : MonoBehaviour
         OnReachBalloon.Invoke(balloon);
         InstanciateTargetWind(balloon, balloonForceRatio);
         
-        cam.ShowUnlockTargeto(balloon);
+        cam.ShowUnlockTarget(balloon);
     }
     
     private void InstanciateTargetWind(TargetPos target, float forceRatio = 1)
@@ -226,7 +226,7 @@ public class CoreGameController : MonoBehaviour
         OnReachTarget.Invoke(target);
         InstanciateTargetWind(target);
         
-        cam.ShowUnlockTargeto(target);
+        cam.ShowUnlockTarget(target);
     }
 
     public void Go()

@@ -168,8 +168,8 @@ public class Plane : MonoBehaviour
                     groundLiftRatio = Mathf.Lerp(0, CoreDef.groundLiftRatio, evaluation);
                 }
                 fallSpeed = Vector3.Dot(body.velocity, gDir);
-                float fallOplliftRatio = Mathf.InverseLerp(0, CoreDef.liftMaxFallingSpeed, fallSpeed);
-                float liftRatio = Mathf.Lerp(CoreDef.minFallLiftRatio, CoreDef.maxFallLiftRatio, fallOplliftRatio);
+                float fallSpeedRatio = Mathf.InverseLerp(0, CoreDef.liftMaxFallingSpeed, fallSpeed);
+                float liftRatio = Mathf.Lerp(CoreDef.minFallLiftRatio, CoreDef.maxFallLiftRatio, fallSpeedRatio);
                 float liftforce = g * (liftRatio + groundLiftRatio);
                 gravityForce -= gDir * liftforce;
 
@@ -265,10 +265,10 @@ public class Plane : MonoBehaviour
         Vector3 actualForward = GetActualForwardDir();
         if (Blowing)
         {
-            float blowRatio = rotateY < 0 ? CoreDef.blowMinAngleY : CoreDef.blowMaxAngleY;
-            actualForward = Quaternion.AngleAxis(blowRatio, -GetGravityDir()) * actualForward;
+            float blowAngleY = rotateY < 0 ? CoreDef.blowMinAngleY : CoreDef.blowMaxAngleY;
+            actualForward = Quaternion.AngleAxis(blowAngleY, -GetGravityDir()) * actualForward;
             actualForward = Quaternion.AngleAxis(rotateX, transform.right) * actualForward;
-            blowForce = actualForward * CoreDef.blowForce * this.blowRatio;
+            blowForce = actualForward * CoreDef.blowForce * blowRatio;
             body.AddForce(blowForce);
         }
     }
