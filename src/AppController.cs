@@ -168,8 +168,7 @@ public class AppController : MonoBehaviour
 
     public int GetCurrentLevel()
     {
-        var l = savedDataController.SavedData.inventory.GetCount(SavedDataTUType.PLAYER_LEVEL);
-        return l;
+        return savedDataController.SavedData.inventory.GetCount(SavedDataTUType.PLAYER_LEVEL);
     }
 
     public bool CanUpgrade(BaseLevelHandler level)
@@ -254,8 +253,7 @@ public class AppController : MonoBehaviour
         PendingLevelUp.rewards = new SavedDataTU(first.type, first.count);
         float dist = coreGame.def.GetDistLevel(level);
 
-        float d = newScore;
-        while (d > dist)
+        while (newScore > dist)
         {
             level++;
             dist = coreGame.def.GetDistLevel(level);

@@ -365,8 +365,7 @@ public class CoreGameController : MonoBehaviour
 
         if (Aiming)
         {
-            float v = Mathf.PingPong(totalForce, 1);
-            return v;
+            return Mathf.PingPong(totalForce, 1);
         }
         else
         {

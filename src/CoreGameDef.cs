@@ -142,14 +142,12 @@ public class CoreGameDef : ScriptableObject
 
     public SavedDataTU GetPostCostLevel(SavedDataTU lastLevel, int deltaLevel)
     {
-        SavedDataTU savedData = new SavedDataTU(lastLevel.type, lastLevel.count + (deltaLevel * postCostQtyInc));
-        return savedData;
+        return new SavedDataTU(lastLevel.type, lastLevel.count + (deltaLevel * postCostQtyInc));
     }
     
     public float GetPostDistLevel(float lastLevel, int deltaLevel)
     {
-        float reward = lastLevel +  (deltaLevel * postDistInc);
-        return reward;
+        return lastLevel + (deltaLevel * postDistInc);
     }
     
     public float GetDistLevel(int level)
@@ -164,7 +162,6 @@ public class CoreGameDef : ScriptableObject
 
     public SavedDataTU GetPostRewardLevel(SavedDataTU lastLevel, int deltaLevel)
     {
-        SavedDataTU savedData = new SavedDataTU(lastLevel.type, lastLevel.count + (deltaLevel * postRewardInc));
-        return savedData;
+        return new SavedDataTU(lastLevel.type, lastLevel.count + (deltaLevel * postRewardInc));
     }
 }

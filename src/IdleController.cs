@@ -63,8 +63,7 @@ public class IdleController : MonoBehaviour
 
         if (duration > minDuration)
         {
-            var s = GetCurrentIdleRewards();
-            return s.count > 0;
+            return GetCurrentIdleRewards().count > 0;
         }
 
         return false;

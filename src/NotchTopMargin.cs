@@ -32,8 +32,7 @@ public class NotchTopMargin : MonoBehaviour
     {
         // Example: a 1125×2436 screen gives about 2.17, above the threshold, so the offset
         // applies.
-        var t = lastHeight / lastWidth;
-        return t > maxNotchRatio;
+        return lastHeight / lastWidth > maxNotchRatio;
     }
 
     void UpdateTopMargins()
